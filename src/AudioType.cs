@@ -1,0 +1,8 @@
+/// <summary>
+/// Volume channel picked by sound sources.
+/// </summary>
+public enum AudioType
+{
+    Music,
+    SFX,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Action applied by a click in edit mode.
+/// </summary>
+public enum ClickAction
+{
+    Create,
+    Rotation,
+    Delete,
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Axis choice; separate from Joystick.Direction.
+/// </summary>
+public enum Direction
+{
+    Vertical,
+    Horizontal,
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Handler signature for argument-free button events.
+/// </summary>
+public delegate void OnClick();

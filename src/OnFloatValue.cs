@@ -1,0 +1,4 @@
+/// <summary>
+/// Handler signature for slider value changes.
+/// </summary>
+public delegate void OnFloatValue(float value);
