@@ -27,7 +27,7 @@ public class Player : EntityCharacterController
 
     [Header("Camera")]
     [SerializeField] Transform head;
-    [SerializeField] HeadBob headhbob = new HeadBob();
+    [SerializeField] Sway headhbob = new Sway();
 
     bool flickering;
     Coroutine flicker;

@@ -1,0 +1,119 @@
+// The start: Unity's part for the game's scripts. Builds and registers the scenes, loads "Menu", then
+// reads commands from standard input, one a line:
+//   wait S | click NAME | hold NAME S | slide NAME V | drag NAME X Y | release NAME | state
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Program
+{
+    static readonly HashSet<Joystick> held = new HashSet<Joystick>();
+
+    public static void Main()
+    {
+        Scenes.Register();
+        Scenes.Load("Menu");
+        Console.WriteLine(State());
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (line.Trim().Length > 0)
+            {
+                Console.WriteLine(Run(line.Trim()));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Runs one command and says what came of it.
+    /// </summary>
+    public static string Run(string line)
+    {
+        string[] words = line.Split(' ');
+        string verb = words[0];
+        float Number(int fromEnd) { return float.Parse(words[words.Length - fromEnd], CultureInfo.InvariantCulture); }
+        string Name(int numbers) { return string.Join(" ", words.Skip(1).Take(words.Length - 1 - numbers)); }
+
+        switch (verb)
+        {
+            case "wait":
+                Wait(Number(1));
+                return "waited " + words[1] + " s";
+            case "state":
+                return State();
+            case "click":
+            case "hold":
+                ButtonUI button = Find<ButtonUI>(Name(verb == "hold" ? 1 : 0));
+                if (button == null) return "no active button " + Name(verb == "hold" ? 1 : 0);
+                button.OnPointerDown(Pointer(Vector3.zero));
+                if (verb == "hold") Wait(Number(1));
+                Host.Click(button.component);
+                button.OnPointerUp(Pointer(Vector3.zero));
+                return verb + "ed " + button.name + (button.interactable ? string.Empty : " (not interactable)");
+            case "slide":
+                Slider slider = Find<Slider>(Name(1));
+                if (slider == null) return "no active slider " + Name(1);
+                slider.value = Number(1);
+                return "slid " + slider.name + " to " + slider.value;
+            case "drag":
+                Joystick stick = Find<Joystick>(Name(2));
+                if (stick == null) return "no active joystick " + Name(2);
+                PointerEventData data = Pointer(new Vector3(Number(2), Number(1), 0f));
+                if (held.Add(stick)) stick.OnPointerDown(data);
+                stick.OnDrag(data);
+                return "dragged " + stick.name + " to " + data.position + ", axis " + stick.axis;
+            case "release":
+                stick = Find<Joystick>(Name(0));
+                if (stick == null) return "no active joystick " + Name(0);
+                held.Remove(stick);
+                stick.OnPointerUp(Pointer(Vector3.zero));
+                return "released " + stick.name;
+        }
+        return "unknown command " + verb;
+    }
+
+    static T Find<T>(string name) where T : Component
+    {
+        GameObject go = GameObject.Find(name);
+        return go == null ? null : go.GetComponent<T>();
+    }
+
+    static PointerEventData Pointer(Vector3 position)
+    {
+        return new PointerEventData { position = position };
+    }
+
+    static void Wait(float seconds)
+    {
+        for (int i = 0; i < Mathf.Round(seconds * 60f); i++)
+        {
+            Host.Frame();
+        }
+    }
+
+    /// <summary>
+    /// The scene, the open panels, pause, and in a level the keys left, the player and the monster.
+    /// </summary>
+    public static string State()
+    {
+        var panels = UnityEngine.Object.FindObjectsOfType<Panel>().Select(p => p.name).ToList();
+        string state = string.Format("scene {0}; panels [{1}]; {2}", Game.activeLevel, string.Join(", ", panels), Game.pause ? "paused" : "running");
+        MainPanel main = Game.Get<MainPanel>();
+        Player player = Game.Get<Player>();
+        if (main == null || player == null)
+        {
+            return state;
+        }
+        state += string.Format("; hud {0}; keys {1}; player {2}; damage {3:F2}", main.activeSelf ? "shown" : "hidden", main.objectKey.text, player.position, main.hud.color.a);
+        MonsterManager monsters = Game.Get<MonsterManager>();
+        if (monsters != null && monsters.monster != null)
+        {
+            state += "; monster " + monsters.monster.position;
+        }
+        return state;
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Each test starts from an empty host with the example's scenes registered; the stand-in keeps
+/// static state, so tests run one at a time.
+/// </summary>
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        Host.Reset();
+        Game.Objects.Clear();
+        Game.onPaused = null;
+        Scenes.Register();
+    }
+
+    protected static void Wait(float seconds)
+    {
+        for (int i = 0; i < Mathf.Round(seconds * 60f); i++)
+        {
+            Host.Frame();
+        }
+    }
+
+    protected static T Find<T>(string name)
+    {
+        return GameObject.Find(name).GetComponent<T>();
+    }
+}
