@@ -89,8 +89,8 @@ public static class Scenes
         GameObject prefabs = Node("Prefabs", audio.transform, false);
         GameObject point = Node("Audio Point", prefabs.transform);
         Add<AudioPoint>(point, "_source", point.AddComponent<AudioSource>());
-        Add<AudioSystem>(audio, "startAmount", 4, "original", point, "musicParent", Node("Music", audio.transform).transform,
-            "sfxParent", Node("SFX", audio.transform).transform);
+        Add<AudioSystem>(audio, "startAmount", 4, "original", point, "musicParent", Node("Music Points", audio.transform).transform,
+            "sfxParent", Node("SFX Points", audio.transform).transform);
         audio.SetActive(true);
 
         var root = new GameObject(scene);

@@ -28,4 +28,21 @@ public abstract class GameTest
     {
         return GameObject.Find(name).GetComponent<T>();
     }
+
+    protected static void Click(string button)
+    {
+        Host.Click(Find<ButtonUI>(button).component);
+    }
+
+    /// <summary>
+    /// From the menu through map selection into a level, as a player would.
+    /// </summary>
+    protected static void StartLevel(string map)
+    {
+        Scenes.Load("Menu");
+        Click("Play");
+        Wait(0.2f);
+        Click(map);
+        Wait(0.2f);
+    }
 }
