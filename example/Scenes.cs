@@ -70,7 +70,7 @@ public static class Scenes
         return Add<SliderUI>(go, "_component", go.AddComponent<Slider>());
     }
 
-    static Settings Settings(Transform parent)
+    public static Settings Settings(Transform parent)
     {
         Settings settings = Panel<Settings>("Settings", parent, "_autoFadeIn", true);
         Transform t = settings.transform;

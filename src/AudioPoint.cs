@@ -29,6 +29,7 @@ public class AudioPoint : EntityTransform
     {
         _source.clip = clip;
         _source.loop = true;
+        SetDefaults();
         _source.Play();
     }
     public void Stop()
@@ -38,6 +39,7 @@ public class AudioPoint : EntityTransform
     public void PlayOneShot(AudioClip clip)
     {
         _source.loop = false;
+        SetDefaults();
         _source.PlayOneShot(clip);
     }
     public void SetDefaults()

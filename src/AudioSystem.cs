@@ -140,12 +140,12 @@ public class AudioSystem : MonoBehaviour
     public static void UpdateSFXVolume()
     {
         AudioPoint[] points = instance.GetSFXPoint();
-        // Stops at the first idle point; later points keep their old volume.
+        // Idle points are skipped; they take the saved volume when they next play.
         for (int i = 0; i < points.Length; i++)
         {
             if (!points[i].isPlaying)
             {
-                break;
+                continue;
             }
             points[i].volume = Data.sfx;
         }

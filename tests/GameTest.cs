@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -27,6 +29,25 @@ public abstract class GameTest
     protected static T Find<T>(string name)
     {
         return GameObject.Find(name).GetComponent<T>();
+    }
+
+    /// <summary>
+    /// What the action logged to the console.
+    /// </summary>
+    protected static string Log(Action action)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
     }
 
     protected static void Click(string button)
