@@ -49,8 +49,8 @@ public class EntityCharacterController : EntityTransform
     {
         if (grounded)
         {
-            // Subtracting a negative value raises move.y by 1 per second while grounded.
-            move.y -= -1f*Time.deltaTime;
+            // A small pull of 1 per second keeps the controller pressed to the floor while grounded.
+            move.y -= 1f*Time.deltaTime;
             return;
         }
 
