@@ -217,7 +217,7 @@ public static class Scenes
         monsterEye.transform.localPosition = new Vector3(0f, 1.6f, 0f);
         Monster m = Add<Monster>(monster, "_idSpeed", 0.5f, "_eyePoint", monsterEye.transform, "_nav", monster.AddComponent<NavMeshAgent>(),
             "_particles", Node("Smoke", monster.transform).AddComponent<ParticleSystem>(), "_clip", growl, "_animator", monster.AddComponent<Animator>(),
-            "_attack", 25f, "_attackTime", 1f);
+            "_attack", 10f, "_attackTime", 1f);
         Transform[] points = { Node("Spawn 1", root).transform, Node("Spawn 2", root).transform };
         points[0].position = new Vector3(8f, 0f, 8f);
         points[1].position = new Vector3(-8f, 0f, 8f);
