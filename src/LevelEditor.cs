@@ -75,6 +75,35 @@ public class LevelEditor : LevelEditorScene
     }
 
     /// <summary>
+    /// Each GUI event runs the input keys, then while active the brush under the mouse, its click
+    /// and, on repaint, the grid.
+    /// </summary>
+    private void OnGUI()
+    {
+        e = Event.current;
+        cameraComponent = Game.Get<CameraMain>().component;
+
+        ClickActionInput();
+        PaintModeInput();
+        EditModeInput();
+        ActiveInput();
+        ChangeSelectedLayer();
+
+        if (!_active)
+            return;
+
+        DrawHandle();
+
+        for (int i = 0; i < brushPositions.Count; i++)
+        {
+            LeftClick(brushPositions[i]);
+        }
+
+        if (e.type == EventType.Repaint)
+            DrawSceneGrid(cameraComponent);
+    }
+
+    /// <summary>
     /// Logs empty cell counts per chunk and the total, counting null entries in each chunk's Cells.
     /// </summary>
     public void Info()
