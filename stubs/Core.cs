@@ -237,6 +237,17 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Calls the method of that name on every script of this object, as an animation event does.
+        /// </summary>
+        public void SendMessage(string methodName)
+        {
+            foreach (Component c in components.ToArray())
+            {
+                if (c is MonoBehaviour m) Host.Send(m, methodName);
+            }
+        }
+
+        /// <summary>
         /// The first active object of that name.
         /// </summary>
         public static GameObject Find(string name)
