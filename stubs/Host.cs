@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static List<IEnumerator> tweens = new List<IEnumerator>();
         static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        public static int frameCount { get; private set; }
+        static int frameCount;
 
         /// <summary>
         /// One frame: pending scene loads, Start, Update, tweens, coroutines, then the frame's

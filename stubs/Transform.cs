@@ -6,7 +6,6 @@ namespace UnityEngine
     public enum Space
     {
         World,
-        Self,
     }
 
     public class Transform : Component
@@ -59,10 +58,12 @@ namespace UnityEngine
             Vector3 direction = worldPosition - position;
             if (direction.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(direction, worldUp);
         }
+        /// <summary>
+        /// The game turns in world space only.
+        /// </summary>
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
-            if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(eulers);
-            else rotation = Quaternion.Euler(eulers) * rotation;
+            rotation = Quaternion.Euler(eulers) * rotation;
         }
 
         /// <summary>

@@ -2,12 +2,12 @@ using System;
 using System.IO;
 using UnityEngine;
 
-/// <summary>
-/// Each test starts from an empty host with the example's scenes registered; the stand-in keeps
-/// static state, so tests run one at a time.
-/// </summary>
+// The stand-in keeps static state, so tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
+/// <summary>
+/// Each test starts from an empty host with the example's scenes registered.
+/// </summary>
 public abstract class GameTest
 {
     protected GameTest()
