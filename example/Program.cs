@@ -108,7 +108,7 @@ public static class Program
         {
             return state;
         }
-        state += string.Format("; hud {0}; keys {1}; player {2}; damage {3:F2}", main.activeSelf ? "shown" : "hidden", main.objectKey.text, player.position, main.hud.color.a);
+        state += string.Format("; hud {0}; keys {1}; player {2}; hud alpha {3:F2}", main.activeSelf ? "shown" : "hidden", main.objectKey.text, player.position, main.hud.color.a);
         MonsterManager monsters = Game.Get<MonsterManager>();
         if (monsters != null && monsters.monster != null)
         {
