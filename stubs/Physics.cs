@@ -143,10 +143,7 @@ namespace UnityEngine
             Vector3 min = box.min, max = box.max;
             for (int axis = 0; axis < 3; axis++)
             {
-                float o = axis == 0 ? ray.origin.x : axis == 1 ? ray.origin.y : ray.origin.z;
-                float d = axis == 0 ? ray.direction.x : axis == 1 ? ray.direction.y : ray.direction.z;
-                float lo = axis == 0 ? min.x : axis == 1 ? min.y : min.z;
-                float hi = axis == 0 ? max.x : axis == 1 ? max.y : max.z;
+                float o = ray.origin[axis], d = ray.direction[axis], lo = min[axis], hi = max[axis];
                 if (Math.Abs(d) < 1E-08f)
                 {
                     if (o < lo || o > hi) return false;
