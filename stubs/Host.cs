@@ -140,12 +140,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Live()
         {
-            var found = new List<MonoBehaviour>();
-            foreach (GameObject root in roots.ToArray())
-            {
-                root.transform.Collect(found, false);
-            }
-            return found.FindAll(m => m.live);
+            return new List<MonoBehaviour>(Object.FindObjectsOfType<MonoBehaviour>()).FindAll(m => m.live);
         }
 
         /// <summary>
