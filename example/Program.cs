@@ -87,7 +87,10 @@ public static class Program
         return new PointerEventData { position = position };
     }
 
-    static void Wait(float seconds)
+    /// <summary>
+    /// S seconds of frames at 60 a second.
+    /// </summary>
+    public static void Wait(float seconds)
     {
         for (int i = 0; i < Mathf.Round(seconds * 60f); i++)
         {

@@ -20,10 +20,7 @@ public abstract class GameTest
 
     protected static void Wait(float seconds)
     {
-        for (int i = 0; i < Mathf.Round(seconds * 60f); i++)
-        {
-            Host.Frame();
-        }
+        Program.Wait(seconds);
     }
 
     protected static T Find<T>(string name)
