@@ -1,6 +1,7 @@
-// The start: Unity's part for the game's scripts. Builds and registers the scenes, loads "Menu", then
-// reads commands from standard input, one a line:
+// The start: Unity's part for the game's scripts. Builds and registers the scenes, loads the one named
+// by the first argument ("Menu" when there is none), then reads commands from standard input, one a line:
 //   wait S | click NAME | hold NAME S | slide NAME V | drag NAME X Y | release NAME | state
+//   key C | mouse down X Y [control] | mouse drag X Y [control]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,10 +14,10 @@ public static class Program
 {
     static readonly HashSet<Joystick> held = new HashSet<Joystick>();
 
-    public static void Main()
+    public static void Main(string[] args)
     {
         Scenes.Register();
-        Scenes.Load("Menu");
+        Scenes.Load(args.Length > 0 ? args[0] : "Menu");
         Console.WriteLine(State());
         string line;
         while ((line = Console.ReadLine()) != null)
@@ -72,6 +73,15 @@ public static class Program
                 held.Remove(stick);
                 stick.OnPointerUp(Pointer(Vector3.zero));
                 return "released " + stick.name;
+            case "key":
+                KeyCode key = words[1].Length > 1 ? Enum.Parse<KeyCode>(words[1]) : KeyCode.None;
+                Send(new Event { type = EventType.KeyDown, keyCode = key, character = key == KeyCode.None ? words[1][0] : '\0' });
+                return "pressed " + words[1];
+            case "mouse":
+                // GUI events count y from the top, screen points from the bottom.
+                var mouse = new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), 600f - float.Parse(words[3], CultureInfo.InvariantCulture));
+                Send(new Event { type = words[1] == "drag" ? EventType.MouseDrag : EventType.MouseDown, mousePosition = mouse, control = words.Last() == "control" });
+                return "mouse " + words[1] + " at " + words[2] + ", " + words[3];
         }
         return "unknown command " + verb;
     }
@@ -80,6 +90,17 @@ public static class Program
     {
         GameObject go = GameObject.Find(name);
         return go == null ? null : go.GetComponent<T>();
+    }
+
+    /// <summary>
+    /// A GUI event, then a repaint at the same point, in one frame as Unity sends them.
+    /// </summary>
+    static void Send(Event e)
+    {
+        Host.SendEvent(e);
+        GL.drawn.Clear();
+        Host.SendEvent(new Event { type = EventType.Repaint, mousePosition = e.mousePosition });
+        Host.Frame();
     }
 
     static PointerEventData Pointer(Vector3 position)
@@ -99,12 +120,30 @@ public static class Program
     }
 
     /// <summary>
-    /// The scene, the open panels, pause, and in a level the keys left, the player and the monster.
+    /// The scene, the open panels, pause, the texts shown, the sounds playing and open sliders; in the
+    /// editor its modes, layer, chunks and drawing; in a level the keys left, the player and the monster.
     /// </summary>
     public static string State()
     {
         var panels = UnityEngine.Object.FindObjectsOfType<Panel>().Select(p => p.name).ToList();
         string state = string.Format("scene {0}; panels [{1}]; {2}", Game.activeLevel, string.Join(", ", panels), Game.pause ? "paused" : "running");
+        var texts = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled).Select(t => string.Format("{0}: \"{1}\"", t.name, t.text));
+        // The pool's points loop what they Play; the rest are one-shots.
+        var sounds = UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying).Select(a => string.Format("{0} {1:F2}", a.loop ? a.clip.name : "one-shot", a.volume));
+        state += string.Format("; texts [{0}]; sounds [{1}]", string.Join(", ", texts), string.Join(", ", sounds));
+        var sliders = UnityEngine.Object.FindObjectsOfType<Slider>().Select(s => string.Format("{0} {1:F2}", s.name, s.value)).ToList();
+        if (sliders.Count > 0)
+        {
+            state += string.Format("; sliders [{0}]", string.Join(", ", sliders));
+        }
+        LevelEditor editor = UnityEngine.Object.FindObjectsOfType<LevelEditor>().FirstOrDefault();
+        if (editor != null)
+        {
+            var chunks = UnityEngine.Object.FindObjectsOfType<LevelEditorChunk>().Select(c => c.center + " " + c.cellCount);
+            return state + string.Format("; click {0}; paint {1}; edit {2}; {3}; layer {4}; chunks [{5}]; drew {6} lines, {7} quads",
+                Host.Get(editor, "_clickAction"), Host.Get(editor, "_paintMode"), Host.Get(editor, "_editMode"), (bool)Host.Get(editor, "_active") ? "active" : "inactive",
+                Host.Get(editor, "_layer"), string.Join(", ", chunks), GL.drawn.Count(d => d.mode == GL.LINES) / 2, GL.drawn.Count(d => d.mode == GL.QUADS) / 4);
+        }
         MainPanel main = Game.Get<MainPanel>();
         Player player = Game.Get<Player>();
         if (main == null || player == null)

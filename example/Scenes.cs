@@ -19,6 +19,8 @@ public static class Scenes
         Host.Register("Map Selection", MapSelection);
         Host.Register("Map 1", () => Level("Map 1", "Map 2"));
         Host.Register("Map 2", () => Level("Map 2", "Credits"));
+        Host.Register("Credits", () => Begin("Credits", string.Empty, menuMusic).gameObject.SetActive(true));
+        Host.Register("Level Editor", LevelEditor);
     }
 
     /// <summary>
@@ -222,6 +224,27 @@ public static class Scenes
         points[0].position = new Vector3(8f, 0f, 8f);
         points[1].position = new Vector3(-8f, 0f, 8f);
         Add<MonsterManager>(Node("Monsters", root), "_spawnTime", 5f, "_monsters", new[] { m }, "_spawnpoints", points);
+
+        root.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// The grid editor: its camera looking at the grid, and one block prefab to place beside a
+    /// second spawnable that is switched off.
+    /// </summary>
+    static void LevelEditor()
+    {
+        Transform root = Begin("Level Editor", string.Empty, menuMusic);
+        GameObject eye = Node("Editor Camera", root);
+        eye.transform.position = new Vector3(5f, 5f, -10f);
+        Add<CameraMain>(eye, "_component", eye.AddComponent<Camera>());
+
+        GameObject prefabs = Node("Prefabs", root, false);
+        GameObject block = Node("Block", prefabs.transform);
+        block.AddComponent<BoxCollider>();
+        Spawnable[] spawnables = { new Spawnable { gameObject = block }, new Spawnable { active = false, gameObject = Node("Pillar", prefabs.transform) } };
+        Add<LevelEditor>(Node("Editor", root), "spawnables", spawnables, "_line", new Material(), "_blockMask", (LayerMask)~0,
+            "_objectRotation", new Vector3(0f, 90f, 0f));
 
         root.gameObject.SetActive(true);
     }

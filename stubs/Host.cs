@@ -72,16 +72,28 @@ namespace UnityEngine
         {
             for (int i = 0; i < namesAndValues.Length; i += 2)
             {
-                string name = (string)namesAndValues[i];
-                FieldInfo field = null;
-                for (Type type = target.GetType(); field == null && type != null; type = type.BaseType)
-                {
-                    field = type.GetField(name, Fields);
-                }
-                if (field == null) throw new ArgumentException(target.GetType().Name + " has no field " + name);
-                field.SetValue(target, namesAndValues[i + 1]);
+                Field(target, (string)namesAndValues[i]).SetValue(target, namesAndValues[i + 1]);
             }
             return target;
+        }
+
+        /// <summary>
+        /// Reads a serialized field by name, as the inspector shows it.
+        /// </summary>
+        public static object Get(object target, string name)
+        {
+            return Field(target, name).GetValue(target);
+        }
+
+        static FieldInfo Field(object target, string name)
+        {
+            FieldInfo field = null;
+            for (Type type = target.GetType(); field == null && type != null; type = type.BaseType)
+            {
+                field = type.GetField(name, Fields);
+            }
+            if (field == null) throw new ArgumentException(target.GetType().Name + " has no field " + name);
+            return field;
         }
 
         /// <summary>

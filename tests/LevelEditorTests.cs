@@ -6,22 +6,8 @@ public class LevelEditorTests : GameTest
 {
     static LevelEditor Editor(params object[] fields)
     {
-        var eye = new GameObject("Editor Camera");
-        eye.transform.position = new Vector3(5f, 5f, -10f);
-        Host.Set(eye.AddComponent<CameraMain>(), "_component", eye.AddComponent<Camera>());
-        var prefabs = new GameObject("Prefabs");
-        prefabs.SetActive(false);
-        var block = new GameObject("Block");
-        block.transform.SetParent(prefabs.transform);
-        block.AddComponent<BoxCollider>();
-
-        var go = new GameObject("Level Editor");
-        go.SetActive(false);
-        LevelEditor editor = Host.Set(go.AddComponent<LevelEditor>(), "spawnables", new[] { new Spawnable { gameObject = block } },
-            "_line", new Material(), "_blockMask", (LayerMask)~0, "_objectRotation", new Vector3(0f, 90f, 0f));
-        Host.Set(editor, fields);
-        go.SetActive(true);
-        return editor;
+        Scenes.Load("Level Editor");
+        return Host.Set(Find<LevelEditor>("Editor"), fields);
     }
 
     static void Mouse(EventType type, float x = 400f, float y = 300f, bool control = false)
