@@ -78,9 +78,11 @@ public static class Program
                 Send(new Event { type = EventType.KeyDown, keyCode = key, character = key == KeyCode.None ? words[1][0] : '\0' });
                 return "pressed " + words[1];
             case "mouse":
+                bool control = words.Last() == "control";
+                if (control) words = words.SkipLast(1).ToArray();
                 // GUI events count y from the top, screen points from the bottom.
-                var mouse = new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), 600f - float.Parse(words[3], CultureInfo.InvariantCulture));
-                Send(new Event { type = words[1] == "drag" ? EventType.MouseDrag : EventType.MouseDown, mousePosition = mouse, control = words.Last() == "control" });
+                var mouse = new Vector2(Number(2), 600f - Number(1));
+                Send(new Event { type = words[1] == "drag" ? EventType.MouseDrag : EventType.MouseDown, mousePosition = mouse, control = control });
                 return "mouse " + words[1] + " at " + words[2] + ", " + words[3];
         }
         return "unknown command " + verb;
