@@ -101,12 +101,15 @@ public class AudioSystem : MonoBehaviour
     public static AudioPoint PlaySound(AudioClip clip)
     {
         AudioPoint point = instance.Get();
+        // Without a position the sound plays 2D, so the point's last position does not matter.
+        point.spatialBlend = 0.0f;
         point.Play(clip);
         return point;
     }
     public static AudioPoint PlaySound(Vector3 position, AudioClip clip)
     {
         AudioPoint point = instance.Get();
+        point.spatialBlend = 1.0f;
         point.transform.position = position;
         point.Play(clip);
         return point;
@@ -115,11 +118,13 @@ public class AudioSystem : MonoBehaviour
     public static void PlaySFXOneShot(AudioClip clip)
     {
         AudioPoint point = instance.Get();
+        point.spatialBlend = 0.0f;
         point.PlayOneShot(clip);
     }
     public static void PlaySFXOneShot(Vector3 position, AudioClip clip)
     {
         AudioPoint point = instance.Get();
+        point.spatialBlend = 1.0f;
         point.position = position;
         point.PlayOneShot(clip);
     }

@@ -62,15 +62,14 @@ public class Entity : MonoBehaviour
         if (_alive)
             return;
 
-        // _dead is set only after onKilled, so a handler that hits again sees _dead false; this
-        // guard stops repeat kills from the second call on.
+        // _dead is set before onKilled, so a handler that hits again does not kill twice.
         if (_dead)
             return;
 
+        _dead = true;
+
         if (onKilled != null)
             onKilled();
-
-        _dead = true;
     }
 
     /// <summary>
@@ -84,10 +83,10 @@ public class Entity : MonoBehaviour
         if (_dead)
             return;
 
+        _dead = true;
+
         if (onKilled != null)
             onKilled();
-
-        _dead = true;
     }
 
     public void AddHealth(float amount)

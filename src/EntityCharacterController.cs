@@ -49,8 +49,9 @@ public class EntityCharacterController : EntityTransform
     {
         if (grounded)
         {
-            // A small pull of 1 per second keeps the controller pressed to the floor while grounded.
-            move.y -= 1f*Time.deltaTime;
+            // Landing drops the fall's speed; a small pull of at most 1 per second keeps the
+            // controller pressed to the floor while grounded.
+            move.y = Mathf.Max(move.y - 1f*Time.deltaTime, -1f);
             return;
         }
 

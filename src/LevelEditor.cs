@@ -184,9 +184,9 @@ public class LevelEditor : LevelEditorScene
         }
 
         float distance;
-        // When the ray misses the plane, distance is left negative or zero and the point lands at
-        // or behind the camera.
-        brushPlane.Raycast(brushRay, out distance);
+        // A ray that misses the plane gives no brush position.
+        if (!brushPlane.Raycast(brushRay, out distance))
+            return;
 
         switch (_editMode)
         {
@@ -658,7 +658,7 @@ public class LevelEditor : LevelEditorScene
             if (e.control)
                 return cellCenter;
             
-            cellCenter += hitInfo.normal;
+            cellCenter += Vector3.Scale(hitInfo.normal, _cellSize);
             
             return cellCenter;
         }

@@ -69,8 +69,9 @@ public class Menu : Panel
         yield return new WaitForSeconds(Random.Range(1, 5));
         for (int i = 0; i < count; i++)
         {
-            // Shake is not tied to the loop's end, so short gaps between bursts can overlap tweens
-            // on the same transform.
+            // Shake is not tied to the loop's end, so a burst first completes the last one, which
+            // puts the title back before the next shake starts from there.
+            _titleTransform.DOComplete();
             _titleTransform.DOShakePosition(0.25f, 10f, 10, 90f, false, true);
             yield return new WaitForSeconds(Random.Range(0.1f, 0.25f));
         }

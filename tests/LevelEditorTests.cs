@@ -104,6 +104,17 @@ public class LevelEditorTests : GameTest
     }
 
     [Fact]
+    public void RaycastModePlacesOneWholeCellBesideTheBlockHit()
+    {
+        Editor("_cellSize", new Vector3(2f, 2f, 2f));
+        Mouse(EventType.MouseDown);
+        Key('m');
+        Mouse(EventType.MouseDown);
+        Assert.Equal(2, Cells());
+        Assert.Contains(Chunks(), c => c.GetGameObject(new Vector3(5f, 5f, -3f)) != null);
+    }
+
+    [Fact]
     public void RepaintDrawsTheGridLinesAndTheLayer()
     {
         Editor();

@@ -49,6 +49,11 @@ public class PlayerTests : GameTest
             if (!player.grounded) airborne++;
         }
         Assert.Equal(0, airborne);
+
+        player.position = new Vector3(0f, 5f, 0f);
+        Wait(2f);
+        Assert.True(player.grounded);
+        Assert.Equal(-1f, player.move.y, 3);
     }
 
     [Fact]
