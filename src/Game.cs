@@ -88,14 +88,14 @@ public static class Game
     /// </summary>
     public static void Load(string scene)
     {
-        loading.Startloading(scene);
+        loading.StartLoading(scene);
     }
     public static void ReloadLevel()
     {
-        loading.Startloading(activeLevel);
+        loading.StartLoading(activeLevel);
     }
     public static void NextLevel()
     {
-        loading.Startloading(nextLevel);
+        loading.StartLoading(nextLevel);
     }
 }

@@ -16,17 +16,17 @@ public class Loading : Panel
         }
     }
 
-    public void Startloading(string level)
+    public void StartLoading(string level)
     {
         SetActive(true);
         FadeIn();
         AsyncOperation op = SceneManager.LoadSceneAsync(level);
         // The coroutine runs on this panel, so the panel has to survive the scene change for the
         // bar to reach the fade-out.
-        StartCoroutine(StartCoroutine(op));
+        StartCoroutine(LoadCoroutine(op));
     }
 
-    IEnumerator StartCoroutine(AsyncOperation op)
+    IEnumerator LoadCoroutine(AsyncOperation op)
     {
         while (!op.isDone)
         {
