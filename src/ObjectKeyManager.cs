@@ -24,7 +24,7 @@ public class ObjectKeyManager : EntityTransform
     void Awake()
     {
         Game.Add(this);
-        Initiailize();
+        Initialize();
     }
     void OnDestroy()
     {
@@ -36,7 +36,7 @@ public class ObjectKeyManager : EntityTransform
         UpdateUI();
     }
 
-    void Initiailize()
+    void Initialize()
     {
         keys = new ObjectKey[_numOfKeys];
         // Works on a copy so used points can be removed, keeping each point used at most once;
