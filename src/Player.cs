@@ -179,7 +179,7 @@ public class Player : EntityCharacterController
         Ray ray = new Ray(cameraMain.position, cameraMain.transform.forward);
         RaycastHit hit;
         // Triggers ignored so only solid hits within 4 units count.
-        if (!Physics.Raycast(ray, out hit, actionDistance, (int)_hitMask, ignore))
+        if (!Physics.Raycast(ray, out hit, actionDistance, _hitMask, ignore))
         {
             return;
         }
