@@ -64,7 +64,7 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
             top.localPosition = Vector3.zero;
         }
 
-        // The offset is only read by OnDrag's local direction variable, which nothing uses.
+        // Nothing reads the offset.
         offset = top.position - bottom.InverseTransformPoint(position);
     }
 
@@ -83,7 +83,6 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
         Vector3 position = data.position;
         position.z = _canvas.planeDistance;
         position = _camera.ScreenToWorldPoint(position);
-        Vector3 direction = position + offset - bottom.position;
         // The knob offset is measured in the base's local space and capped at distance, so the
         // axis magnitude never exceeds 1.
         top.localPosition = Vector3.ClampMagnitude(bottom.InverseTransformPoint(position), distance);

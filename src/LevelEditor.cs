@@ -256,7 +256,6 @@ public class LevelEditor : LevelEditorScene
 
     private void AddCellAll(LevelEditorChunk chunk, Vector3 position, GameObject go)
     {
-        int count = go.transform.childCount;
         chunk.Add(position, go);
     }
 
@@ -614,11 +613,6 @@ public class LevelEditor : LevelEditorScene
     {
         SetHandleColor();
         UpdateBrushPositions();
-
-        var size = _cellSize;
-        size.x *= _brushSize.x;
-        size.y *= _brushSize.y;
-        size.z *= _brushSize.z;
     }
 
     /// <summary>
